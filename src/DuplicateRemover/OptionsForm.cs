@@ -238,6 +238,13 @@ namespace DuplicateRemover
 				tasksStartDate.Checked = ProgramOptions.GetBoolProperty("TasksStartDate", false);
 				tasksDueDate.Checked = ProgramOptions.GetBoolProperty("TasksDueDate", false);
 				tasksSubject.Checked = ProgramOptions.GetBoolProperty("TasksSubject", false);			
+
+				cbMail.Checked = ProgramOptions.GetBoolProperty("Mail", false);
+				cbFrom.Checked = ProgramOptions.GetBoolProperty("MailFrom", false);
+				cbTo.Checked = ProgramOptions.GetBoolProperty("MailTo", false);
+				cbMailSubject.Checked = ProgramOptions.GetBoolProperty("MailSubject", false);
+				cbSentOn.Checked = ProgramOptions.GetBoolProperty("MailSentOn", false);
+				cbBody.Checked = ProgramOptions.GetBoolProperty("MailBody", false);
 			}
 		#endregion
 
@@ -791,7 +798,7 @@ namespace DuplicateRemover
 			EnableControlsAccordingToLicense();
 			// An unregistered user gets the registration dialog at once, and the controls are
 			// reapplied afterwards in case registration changed the status.
-			if(KeyManager.AppKeyManager.status == KeyManager.LicenseStatus.NotRegistered)
+			if(KeyManager.AppKeyManager.status == KeyManager.LicenseStatus.Not_registered)
 			{
 				RegistrationForm dlg = new RegistrationForm();
 				dlg.ShowDialog();
