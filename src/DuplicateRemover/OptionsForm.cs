@@ -770,7 +770,7 @@ namespace DuplicateRemover
 					btPurchase.Visible = true;
 					btDedupe.Enabled = false;
 				}break;
-				// Covers NotRegistered and any other status: nothing can be selected or run, and
+				// Covers Not_registered and any other status: nothing can be selected or run, and
 				// all licence buttons are shown.
 				default:
 				{
