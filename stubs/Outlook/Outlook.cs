@@ -155,8 +155,14 @@ namespace Microsoft.Office.Interop.Outlook
 
 		public void Delete()
 		{
-			item.Remove();
-			mapi.Save();
+			// Done in a finally block, which a Thread.Abort (Cancel in the progress window) waits
+			// for, so the store file is never left half written.
+			try { }
+			finally
+			{
+				item.Remove();
+				mapi.Save();
+			}
 		}
 	}
 
