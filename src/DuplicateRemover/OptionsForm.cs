@@ -70,7 +70,7 @@ namespace DuplicateRemover
 
 		/// <summary>
 		/// Returns false and tells the user when no item type is chosen, or when a chosen
-		/// appointments, contacts or tasks group has fewer than 2 matching fields.
+		/// appointments, contacts, tasks or mail group has fewer than 2 matching fields.
 		/// </summary>
 		bool ValidateSettings()
 		{
@@ -126,6 +126,22 @@ namespace DuplicateRemover
 					return false;
 				}
 			}	
+
+			if(cbMail.Checked)
+			{
+				int count = 0;
+				if(cbFrom.Checked) count++;
+				if(cbTo.Checked) count++;
+				if(cbMailSubject.Checked) count++;
+				if(cbSentOn.Checked) count++;
+				if(cbBody.Checked) count++;
+
+				if(count < 2)
+				{
+					DuplicateRemover.MB.ShowInfo("You should check at least 2 options in Mail Group");
+					return false;
+				}
+			}
 			return true;		
 		}
 

@@ -270,12 +270,24 @@ namespace DuplicateRemover
 			{
 				folderUtility.RemoveDuplicates();
 			}
-			catch(Exception)
+			catch(System.Threading.ThreadAbortException)
 			{
-				// Any exception, including the abort from Cancel, Esc or trial end, queues a Close
-				// on the UI thread.
+				// The abort from Cancel, Esc or trial end queues a Close on the UI thread.
 				this.BeginInvoke( new CloseDelegate(this.Close));
 			}
+			catch(Exception)
+			{
+				// Any other exception is a failed run: it is reported before the window closes.
+				this.BeginInvoke( new CloseDelegate(this.OnRemoveDuplicatesFailed));
+			}
+		}
+
+		private void OnRemoveDuplicatesFailed()
+		{
+			this.Hide();
+			DuplicateRemover.MB.ShowError("Error removing duplicates. Analysed: " + folderUtility.DuplicatesCount.ToString() +
+				" Deleted: " + folderUtility.DeletedItemsCount.ToString());
+			Close();
 		}
 
 		/// <summary>

@@ -66,7 +66,9 @@ namespace SpecialServices
 		/// </summary>
 		~SingleProgramInstance()
 		{
-			Release();
+			// The finalizer thread does not own the mutex and cannot release it, so only the
+			// handle is closed; the mutex is abandoned when its owning thread ends.
+			_processSync.Close();
 		}
 
         /// <summary>
@@ -113,13 +115,14 @@ namespace SpecialServices
 		/// </summary>
 		private void Release()
 		{
-			// The mutex is released only if owned, and the flag is cleared so Dispose followed by
-			// the finalizer does not release it twice.
+			// The mutex is released only if owned, and the flag is cleared so a second Dispose does
+			// not release it twice. The handle is closed either way.
 			if (_owned)
 			{
 				_processSync.ReleaseMutex();
 				_owned = false;
 			}
+			_processSync.Close();
 		}
     }
 }

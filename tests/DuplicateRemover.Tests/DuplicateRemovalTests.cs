@@ -95,6 +95,25 @@ namespace DuplicateRemover.Tests
 		}
 
 		[Fact]
+		public void DeleteDuplicatesRefusesAMailGroupWithFewerThanTwoFields()
+		{
+			Forms.Unregister();
+			foreach (string option in new[] { "MailFrom", "MailSentOn" })
+				ProgramOptions.SetBoolProperty(option, false);
+			ProgramOptions.SaveXml();
+
+			using (OptionsForm form = new OptionsForm())
+			{
+				Forms.CloseFormsOpenedDuring(form.Show, form);
+				// Behind the check: the test sets the status itself, and Purchase applies it.
+				KeyManager.AppKeyManager.status = KeyManager.LicenseStatus.Purchased;
+				Forms.CloseFormsOpenedDuring(((System.Windows.Forms.Button)form.Controls["btPurchase"]).PerformClick, form);
+
+				Assert.Equal(new[] { "MessageBoxForm" }, Forms.CloseFormsOpenedDuring(((System.Windows.Forms.Button)form.Controls["btDedupe"]).PerformClick, form));
+			}
+		}
+
+		[Fact]
 		public void ChooseFolderDialogCannotBeCreatedWithoutOutlook()
 		{
 			Environment.SetEnvironmentVariable("OUTLOOK_STORE", null);
