@@ -673,7 +673,7 @@ namespace DuplicateRemover
 				this.btRegisterFullVersion.TabIndex = 10;
 				this.btRegisterFullVersion.Text = "Enter License Key";
 				this.btRegisterFullVersion.Visible = false;
-				this.btRegisterFullVersion.Click += new System.EventHandler(this.button1_Click);
+				this.btRegisterFullVersion.Click += new System.EventHandler(this.btRegisterFullVersion_Click);
 				// 
 				// OptionsForm
 				// 
@@ -993,7 +993,7 @@ namespace DuplicateRemover
 			EnableControlsAccordingToLicense();
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btRegisterFullVersion_Click(object sender, System.EventArgs e)
 		{
 			RegisterFullVersionForm dlg = new RegisterFullVersionForm();
 			dlg.ShowDialog();

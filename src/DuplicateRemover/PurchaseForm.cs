@@ -323,18 +323,18 @@ namespace DuplicateRemover
 		{
 			// A query parameter is added only for a nonempty field. The fields are not trimmed
 			// here, so a field of only spaces is still sent, as plus signs.
-			string urlToPurchaseOrderPgae = "https://www.regnow.com/softsell/nph-softsell.cgi?item=REGNOW_ITEM_ID&quickbuy=1&ss_short_order=true";
+			string urlToPurchaseOrderPage = "https://www.regnow.com/softsell/nph-softsell.cgi?item=REGNOW_ITEM_ID&quickbuy=1&ss_short_order=true";
 
 			if (!string.IsNullOrEmpty(txtRegistrationFirstName.Text))
-				urlToPurchaseOrderPgae += "&fname=" + prepareRegNowParam(txtRegistrationFirstName.Text);
+				urlToPurchaseOrderPage += "&fname=" + prepareRegNowParam(txtRegistrationFirstName.Text);
 			if (!string.IsNullOrEmpty(txtRegistrationLastName.Text))
-				urlToPurchaseOrderPgae += "&lname=" + prepareRegNowParam(txtRegistrationLastName.Text);
+				urlToPurchaseOrderPage += "&lname=" + prepareRegNowParam(txtRegistrationLastName.Text);
 			if (!string.IsNullOrEmpty(txtRegistrationCompanyName.Text))
-				urlToPurchaseOrderPgae += "&company=" + prepareRegNowParam(txtRegistrationCompanyName.Text);
+				urlToPurchaseOrderPage += "&company=" + prepareRegNowParam(txtRegistrationCompanyName.Text);
 			if (!string.IsNullOrEmpty(txtRegistrationEmailAddress.Text))
-				urlToPurchaseOrderPgae += "&email=" + prepareRegNowParam(txtRegistrationEmailAddress.Text);
+				urlToPurchaseOrderPage += "&email=" + prepareRegNowParam(txtRegistrationEmailAddress.Text);
 
-			System.Diagnostics.Process.Start(urlToPurchaseOrderPgae);
+			System.Diagnostics.Process.Start(urlToPurchaseOrderPage);
 			// Moves focus to the code box, ready for the code received after purchase.
 			txtRegistrationEnterCode.Focus();
 		}
