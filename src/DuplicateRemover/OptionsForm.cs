@@ -721,12 +721,12 @@ namespace DuplicateRemover
 		{
 			switch(Convert.ToInt32(e.KeyChar))
 			{
-				// 13 is Enter, which saves and closes without calling ValidateSettings. 27 is
-				// Escape, which closes without saving.
-				case 13:
+				// Enter saves and closes without calling ValidateSettings. Escape closes without
+				// saving.
+				case (int)Keys.Enter:
 					SaveAndClose();
 					break;
-				case 27:
+				case (int)Keys.Escape:
 					Close();
 					break;
 			}

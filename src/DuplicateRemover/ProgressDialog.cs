@@ -255,7 +255,7 @@ namespace DuplicateRemover
 
 		private void ProgressDialog_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if(Convert.ToInt32(e.KeyChar) == 27 /*ESC key*/)
+			if(Convert.ToInt32(e.KeyChar) == (int)Keys.Escape)
 			{
 				t.Abort();
 				this.Hide();

@@ -271,19 +271,19 @@ namespace DuplicateRemover
 			switch (res)
 			{
 					// registration OK
-				case 0:
+				case KeyManager.Result.Success:
 					messageText = "Your registration is successful, please check your e-mail for registration code.";
 					break;
 					//web exception
-				case 4:
+				case KeyManager.Result.NoInternetConnection:
 					messageText = "Anti-Dupe can't connect to registration web service.\nPlease check your internet connection and try again.";
 					break;
 					// error occured while sending e-mail
-				case 101:
+				case KeyManager.Result.EmailError:
 					messageText = "Error occurred while sending e-mail.\nPlease make sure your e-mail address is correct";
 					break;
 					// client validation of e-mail failed
-				case 5:
+				case KeyManager.Result.InvalidEmail:
 					messageText = "E-mail address is invalid";
 					break;
 				// Codes without a specific message are shown with their number so they can be
@@ -292,8 +292,8 @@ namespace DuplicateRemover
 					messageText = "Unknown error occured. ErrorNumber is " + res.ToString();
 					break;
 			}
-			// Only result 0 is shown as information; every other code is shown as an error.
-			if(res == 0)
+			// Only Success is shown as information; every other code is shown as an error.
+			if(res == KeyManager.Result.Success)
 				DuplicateRemover.MB.ShowInfo(messageText);
 			else
 				DuplicateRemover.MB.ShowError(messageText);
