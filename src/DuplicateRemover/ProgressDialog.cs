@@ -56,8 +56,8 @@ namespace DuplicateRemover
 			this.percentCompletedLabel.Text = e.PercentCompleted.ToString() + "%";
 			this.folderNameLabel.Text = e.FolderName;
 			lblDeletedDuplicates.Text = e.DuplRemoved.ToString();
-			// Shows DuplicatesCount over ItemsTotal, e.g. "12/340".
-			remainItemsLabel.Text = folderUtility.DuplicatesCount.ToString() + "/" + folderUtility.ItemsTotal.ToString();
+			// Shows AnalysedItemsCount over ItemsTotal, e.g. "12/340".
+			remainItemsLabel.Text = folderUtility.AnalysedItemsCount.ToString() + "/" + folderUtility.ItemsTotal.ToString();
 		}
 
 		private void fu_ItemCompleted(object sender, Outlook.Utility.ItemCompleteEventArgs e)
@@ -285,7 +285,7 @@ namespace DuplicateRemover
 		private void OnRemoveDuplicatesFailed()
 		{
 			this.Hide();
-			DuplicateRemover.MB.ShowError("Error removing duplicates. Analysed: " + folderUtility.DuplicatesCount.ToString() +
+			DuplicateRemover.MB.ShowError("Error removing duplicates. Analysed: " + folderUtility.AnalysedItemsCount.ToString() +
 				" Deleted: " + folderUtility.DeletedItemsCount.ToString());
 			Close();
 		}
@@ -310,7 +310,7 @@ namespace DuplicateRemover
 			this.Refresh();
 			// With zero deletions the second line is the no-duplicates text; after the trial ends
 			// it is empty.
-			MessageBox.Show(this, "Analysed: " + folderUtility.DuplicatesCount.ToString() + " Deleted: " +
+			MessageBox.Show(this, "Analysed: " + folderUtility.AnalysedItemsCount.ToString() + " Deleted: " +
 				folderUtility.DeletedItemsCount.ToString()
 				+ '\n' + (folderUtility.DeletedItemsCount == 0 ? "No duplicates were found in this folder.\nPlease choose another folder" : 
 					(KeyManager.AppKeyManager.status != KeyManager.LicenseStatus.Trial_ended

@@ -44,7 +44,7 @@ namespace Outlook.Utility
 	public class FolderUtility
 	{
 		private MAPIFolder m_folder;
-		private int m_duplicatesCount;
+		private int m_analysedItemsCount;
 		private int m_itemsTotal;
 		private int m_deletedItemsCount;
 
@@ -57,12 +57,9 @@ namespace Outlook.Utility
 			m_folder = folder;
 		}
 
-		/// <summary>
-		/// Items analysed so far.
-		/// </summary>
-		public int DuplicatesCount
+		public int AnalysedItemsCount
 		{
-			get { return m_duplicatesCount; }
+			get { return m_analysedItemsCount; }
 		}
 
 		public int ItemsTotal
@@ -85,7 +82,7 @@ namespace Outlook.Utility
 			foreach (object item in m_folder.Items)
 				items.Add(item);
 			m_itemsTotal = items.Count;
-			m_duplicatesCount = 0;
+			m_analysedItemsCount = 0;
 			m_deletedItemsCount = 0;
 
 			HashSet<string> seen = new HashSet<string>();
@@ -98,9 +95,9 @@ namespace Outlook.Utility
 					Delete(item);
 					m_deletedItemsCount++;
 				}
-				m_duplicatesCount++;
+				m_analysedItemsCount++;
 				if (ItemCompleted != null)
-					ItemCompleted(this, new ItemCompleteEventArgs(m_duplicatesCount * 100 / m_itemsTotal, m_folder.Name, m_deletedItemsCount, removed));
+					ItemCompleted(this, new ItemCompleteEventArgs(m_analysedItemsCount * 100 / m_itemsTotal, m_folder.Name, m_deletedItemsCount, removed));
 			}
 
 			if (RemoveDuplicatesComplete != null)

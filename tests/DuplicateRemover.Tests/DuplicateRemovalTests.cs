@@ -79,7 +79,7 @@ namespace DuplicateRemover.Tests
 			FolderUtility utility = FolderUtilityOfTheStore();
 			List<string> events = new List<string>();
 			utility.SearchDuplicatesStart += (sender, e) => events.Add("start");
-			utility.ItemCompleted += (sender, e) => events.Add(string.Join(" ", e.PercentCompleted, e.FolderName, e.DuplRemoved, e.IsRemoved, utility.DuplicatesCount, utility.ItemsTotal));
+			utility.ItemCompleted += (sender, e) => events.Add(string.Join(" ", e.PercentCompleted, e.FolderName, e.DuplRemoved, e.IsRemoved, utility.AnalysedItemsCount, utility.ItemsTotal));
 			utility.RemoveDuplicatesComplete += (sender, e) => events.Add("complete");
 
 			utility.RemoveDuplicates();
@@ -90,7 +90,7 @@ namespace DuplicateRemover.Tests
 				"63 Mixed 2 False 7 11", "72 Mixed 2 False 8 11",
 				"81 Mixed 2 False 9 11", "90 Mixed 3 True 10 11", "100 Mixed 3 False 11 11",
 				"complete" }, events);
-			Assert.Equal(11, utility.DuplicatesCount);
+			Assert.Equal(11, utility.AnalysedItemsCount);
 			Assert.Equal(3, utility.DeletedItemsCount);
 		}
 
